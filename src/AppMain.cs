@@ -5,7 +5,6 @@ using System.Reflection;
 using System.Threading.Tasks;
 using System.Xml.Serialization;
 using App;
-using App.Extension;
 using Basketball.Res;
 using HybridCLR;
 using UnityEngine;

@@ -1,9 +1,7 @@
 using System;
 using App;
-using Scripts;
+using ObraRo;
 using UnityEngine;
-using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 
 public class ByteDanceAndroidSDK : ByteDanceSDK
 {

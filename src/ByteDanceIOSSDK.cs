@@ -1,8 +1,5 @@
 using App;
 using UnityEngine;
-using UnityEngine.UI;
-using Scripts;
-using UnityEngine.SceneManagement;
 
 public class ByteDanceIOSSDK : ByteDanceSDK
 {

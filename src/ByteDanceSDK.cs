@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using ObraRo;
 using SDK;
 using UnityEngine;
 using UnityEventMsg = System.Collections.Generic.Dictionary<string, string>;

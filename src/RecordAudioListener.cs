@@ -2,7 +2,6 @@ using UnityEngine;
 using System.IO;
 using System;
 using System.Text;
-using GoogleMobileAdsMediationTestSuite.Scripts;
 
 public class RecordAudioListener : MonoBehaviour
 {
@@ -179,7 +178,7 @@ public class RecordAudioListener : MonoBehaviour
     public void setAudioType(AudioEngineType type)
     {
         // The type can be set only while it is still the default.
-        if (audioType == AudioEngineType.AudioEngineTypeDefaout)
+        if (audioType == AudioEngineType.AudioEngineTypeDefault)
         {
             audioType = type;
             sampleRate = AudioSettings.GetConfiguration().sampleRate;

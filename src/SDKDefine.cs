@@ -103,6 +103,11 @@ public class AndroidConfig_App
 /// <summary>
 /// dialogId defaults to 1, and the three button labels default to empty strings rather than null.
 /// </summary>
+public enum SDKDialogID
+{
+    SDKInitNoticeTip = 1, // SDK初始化失败提示
+}
+
 public class NativeDialogParam
 {
     public int dialogId = 1;

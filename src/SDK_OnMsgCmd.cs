@@ -162,6 +162,8 @@ public enum SDK_OnMsgCmd
     Voice_OnDidOccurError = 137,
     Voice_SetDefaultLocalAudioEnable = 138,
     Voice_EnableLocalAudio = 139,
+    Voice_OnJoined = 146,
+    Voice_OnUserFirstVideo = 147,
 
     // =========================================
     // Meepo 相关

@@ -164,6 +164,12 @@ public  class SymbolDefines
 
     private static void init_debug()
     {
+#if USE_DEBUG
+        AddDefines(USE_DEBUG);
+#endif
+#if USE_DEBUG_SERVER
+        AddDefines(USE_DEBUG_SERVER);
+#endif
     }
     private static void init_uses()
     {

@@ -1,4 +1,3 @@
-using Plugin.Android;
 using SDK;
 using System;
 

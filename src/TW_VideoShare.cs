@@ -1,6 +1,5 @@
 #if USE_IXMETRA||USE_JJSDK
 using App;
-using Cysharp.Threading.Tasks;
 using ObraRo;
 
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 using App;
-using Protocol;
+using ObraRo;
 using System.Collections;
 using System.Collections.Generic;
 using GameTaiyou;

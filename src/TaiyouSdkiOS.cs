@@ -1,6 +1,5 @@
 using UnityEngine;
 using App;
-using Protocol;
 using GameTaiyou;
 using UnityEngine.Events;
 using Debug = UnityEngine.Debug;

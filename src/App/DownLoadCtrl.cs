@@ -8,7 +8,6 @@ using UnityEngine;
 using UnityEngine.Networking;
 using Basketball.Res;
 using System.Threading.Tasks;
-using BY;
 
 namespace App
 {
@@ -945,7 +944,7 @@ namespace App
 
             ObserverEvent.SendMessageCommand(NoticeConstApp.NOTICE_UPDATE_TIPS, "GameUpdate_Desc");
 
-            ENoticeBoxType enoticeType = value == GameUpdateState.ForceUpdate ? ENoticeBoxType.NormalLogonType : 0;
+            ENoticeBoxType enoticeType = value == GameUpdateState.ForceUpdate ? ENoticeBoxType.NormalAndNoCloseButtonType : 0;
             Utils.UpdateBoxUI("GameUpdate_Desc", enoticeType, ()=>
             {
                 Application.OpenURL(mServerParameter.mDownloadUrl);

@@ -24,7 +24,7 @@ namespace App
             config = new Dictionary<string, string>();
             // Used for every language other than TW, EN and JP.
             string textPath = "ui/languages/Language";
-            if (Defines.Language == (int)LanguageType.TW)
+            if (Defines.Language == (int)LanguageType.TC)
             {
                 textPath = "ui/languages/Languagehk";
             }
@@ -45,7 +45,7 @@ namespace App
 
                 // FairyGUI has only two string sources. TW uses its own, and all other languages
                 // share language_main.
-                var stringSource = Defines.Language == (int)LanguageType.TW ? "language_tw" : "language_main";
+                var stringSource = Defines.Language == (int)LanguageType.TC ? "language_tw" : "language_main";
                 string languagePackName = "ui/languages/" + stringSource;
                 Debug.Log("LoadLanguage >> branch=" + FairyGUI.UIPackage.branch + ", xmlPath=" + languagePackName);
                 FairyGUI.UIPackage.SetStringsSource(new FairyGUI.Utils.XML(Resources.Load<TextAsset>(languagePackName).text));

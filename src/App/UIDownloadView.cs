@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using FairyGUI;
 using System.Collections;
 using UnityEngine.Networking;
-using LitJson;
-using DG.Tweening;
 using SDK;
 
 namespace App

@@ -152,7 +152,7 @@ namespace App
         public void ShowVideo()
         {
             string videoPath = "VideoCom/VideoCom_Background_StretchToFill";
-            string videoType = videoData.m_ViewType;
+            UIDownloadViewType videoType = videoData.m_ViewType;
 
             // An existing scene object at this path is reused. The prefab is instantiated from
             // Resources only when none is found.

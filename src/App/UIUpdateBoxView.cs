@@ -107,7 +107,7 @@ namespace App
             }
 
             // Each box type writes to its own text field. Other types show no message.
-            if (boxType == ENoticeBoxType.NoneType || boxType == ENoticeBoxType.SimpleType)
+            if (boxType == ENoticeBoxType.NormalType || boxType == ENoticeBoxType.SimpleType)
             {
                 lblName.text = message;
             }

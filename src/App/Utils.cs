@@ -162,7 +162,7 @@ namespace App
         /// </summary>
         public static void QuitGameShowSDKDialog()
         {
-            var SDKMethod = SDK.SDKManager.Instance.GetMethods(SDK_GROUPNAME.ChannelSDK);
+            var SDKMethod = SDK.SDKManager.Instance.GetMethods(SDK.SDKManager.ChannelSDK);
             var methodName = SDK_OnMsgCmd.QuitShowDialog.ToString();
             // The in-game dialog is used when the channel SDK is absent or does not expose the
             // quit dialog method.
