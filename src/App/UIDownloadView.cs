@@ -37,6 +37,7 @@ namespace App
                 msgList.Add((int)NoticeConstApp.NOTICE_DOWNLOAD_TIPS);
                 msgList.Add((int)NoticeConstApp.NOTICE_NETWORK_SPEED);
                 msgList.Add((int)NoticeConstApp.NOTICE_SCREEN_VIDEO_FINISHED);
+                msgList.Add((int)NoticeConstApp.NOTICE_REPARI_VERSION);
                 return msgList;
             }
         }
