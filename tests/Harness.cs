@@ -37,6 +37,7 @@ public abstract class Harness : IDisposable
         DownloadUICtrl.Instance = null;
         UIDownloadView.Instance = null;
         SDK.SDKManager.Instance = null;
+        GameTaiyou.TaiyouSDK.ResetStandIn();
     }
 
     static void ClearStatic(Type type, string field)
