@@ -38,6 +38,11 @@ public abstract class Harness : IDisposable
         UIDownloadView.Instance = null;
         SDK.SDKManager.Instance = null;
         GameTaiyou.TaiyouSDK.ResetStandIn();
+        typeof(Basketball.Res.ResourceReader).GetField("isInitPersistentDataPath", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+        Player.Hosts.Clear();
+        Defines.RepairStatus = true;
+        Defines.ReviewStatus = false;
+        Defines.LoginServerUrl = null;
     }
 
     static void ClearStatic(Type type, string field)

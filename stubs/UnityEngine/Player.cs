@@ -30,7 +30,7 @@ namespace UnityEngine
 
         internal static readonly List<GameObject> Scene = new List<GameObject>();
         internal static readonly List<Coroutine> Coroutines = new List<Coroutine>();
-        internal static readonly MainThreadContext Context = new MainThreadContext();
+        internal static MainThreadContext Context = new MainThreadContext();
         internal static readonly System.Diagnostics.Stopwatch Clock = System.Diagnostics.Stopwatch.StartNew();
 
         /// <summary>A fresh scene and a fresh start of the player; PlayerPrefs are read again from their file.</summary>
@@ -40,7 +40,8 @@ namespace UnityEngine
                 Object.DestroyImmediate(go);
             Scene.Clear();
             Coroutines.Clear();
-            Context.Clear();
+            // Continuations of the old run post to the old context and are dropped.
+            Context = new MainThreadContext();
             Quitting = false;
             Time.Reset();
             PlayerPrefs.Unload();
@@ -157,12 +158,6 @@ namespace UnityEngine
                 d(state);
             else
                 Post(d, state);
-        }
-
-        internal void Clear()
-        {
-            lock (queue)
-                queue.Clear();
         }
 
         internal void Pump()
