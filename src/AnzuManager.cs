@@ -55,12 +55,6 @@ public class AnzuManager : MonoBehaviour
             AnzuAppKey = Application.platform == RuntimePlatform.IPhonePlayer ? jj_ios_appkey : jj_android_appkey;
             AnzuAppIdentifier = jj_app_id;
         }
-
-
-        // These lines run last, so Start always ends with the JJ Android key and JJ app id,
-        // whatever the symbol or platform.
-        AnzuAppKey = jj_android_appkey;
-        AnzuAppIdentifier = jj_app_id;
     }
 
     void Update()

@@ -168,7 +168,7 @@ public class ByteDanceSDK : MonoBehaviour
         methods.RegisterMethod(SDK_OnMsgCmd.LastPendingHighlightVideos.ToString(), LastPendingHighlightVideos);
         methods.RegisterMethod<string>(SDK_OnMsgCmd.GetRecordSourceVideo.ToString(), GetRecordSourceVideo);
         methods.RegisterMethodR<long>(SDK_OnMsgCmd.GetCurrentRecordDuration.ToString(), GetCurrentRecordDuration);
-        methods.RegisterMethod<string>(SDK_OnMsgCmd.ProcessHighlightVideos.ToString(), Highlight_SaveToServe);
+        methods.RegisterMethod<string>(SDK_OnMsgCmd.SaveToServeHighlightVideos.ToString(), Highlight_SaveToServe);
         // 积分系统
         methods.RegisterMethod<ProductPointsData>(SDK_OnMsgCmd.PointSystem_GetProductList.ToString(), PointSystem_GetProductList);
         methods.RegisterMethod<ProductPointsData>(SDK_OnMsgCmd.PointSystem_GetVideoList.ToString(), PointSystem_GetVideoList);

@@ -848,6 +848,11 @@ namespace App
                         GetMeepoFiles((dict) => {
                             meepoDict = dict;
                             StartMeepo((succ) => {
+                                if (!succ)
+                                {
+                                    finish?.Invoke(false);
+                                    return;
+                                }
                                 StartUnzipFiles(reader, finish);
                             });
                         });

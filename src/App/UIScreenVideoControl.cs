@@ -90,7 +90,7 @@ namespace App
             if (m_mediaPlayer)
             {
                 double totalDuration = m_mediaPlayer.Info.GetDuration();
-                if (System.Math.Abs(m_mediaPlayer.Control.GetCurrentTime() / totalDuration - m_mediaSlider.value) > 0.01f)
+                if (System.Math.Abs(m_mediaPlayer.Control.GetCurrentTime() / totalDuration - m_mediaSlider.value / 100) > 0.01f)
                 {
                     // Slider percent to seconds: 50 on a 120 s video seeks to 60 s.
                     m_mediaPlayer.Control.Seek((float)(m_mediaSlider.value) / 100f * totalDuration);

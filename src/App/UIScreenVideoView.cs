@@ -68,6 +68,7 @@ namespace App
             if (uiObj == null)
                 return;
 
+            ObserverEvent.UnRegisterCommand(this);
             uiObj.RemoveFromStage();
             Utils.DisposeUIObject(uiObj);
             uiObj = null;

@@ -255,6 +255,13 @@ namespace App
         {
             if (RatioType != (int) Table_RatioType.R21_10)
                 return;
+            for (var i = 1; i < 11; i++)
+            {
+                var FringeL = gcom.GetChild("FringeL" + i);
+                var FringeR = gcom.GetChild("FringeR" + i);
+                if (FringeL != null) FringeL.x -= FringeShift;
+                if (FringeR != null) FringeR.x += FringeShift;
+            }
         }
         #endregion
 

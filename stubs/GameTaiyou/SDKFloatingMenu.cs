@@ -1,5 +1,5 @@
 // Stand-in for the Taiyou channel SDK (GameTaiyou): SDKFloatingMenu, the SDK's floating button, kept on
-// the TaiyouSDK object. Plain state, no drawing.
+// the TaiyouSDK object. Plain state, no drawing; the player never hides the button by hand here.
 using UnityEngine;
 
 namespace GameTaiyou
@@ -9,20 +9,9 @@ namespace GameTaiyou
         /// <summary>Whether the floating button is on screen.</summary>
         public bool IsShowing { get; set; }
 
-        /// <summary>The player hid the button; ShowFloatingMenu(true) leaves it hidden until SetUserNotHide.</summary>
-        public bool UserHidden { get; private set; }
-
-        /// <summary>The player hides the button by hand.</summary>
-        public void HideByUser()
-        {
-            UserHidden = true;
-            IsShowing = false;
-            Debug.Log("SDKFloatingMenu >> HideByUser");
-        }
-
+        /// <summary>Lets ShowFloatingMenu(true) show the button even after the player hid it; nothing hides it here.</summary>
         public void SetUserNotHide()
         {
-            UserHidden = false;
             Debug.Log("SDKFloatingMenu >> SetUserNotHide");
         }
     }

@@ -18,8 +18,6 @@ namespace GameTaiyou
         Unpaid,
         /// <summary>The player pays: the store and the web billing answer success.</summary>
         Paid,
-        /// <summary>No answer comes; a web billing page stays open until CancelService.</summary>
-        Pending,
     }
 
     public class TaiyouSDK : MonoBehaviour
@@ -36,8 +34,7 @@ namespace GameTaiyou
 
         /// <summary>
         /// Lost purchases handed to the game with each login answer (keys originalOrderId,
-        /// originalPlatformOrderId, recoverPID, originalSupplierOrderId). A paid purchase of a listed
-        /// recoverPID carries that entry's original order ids and removes the entry.
+        /// originalPlatformOrderId, recoverPID, originalSupplierOrderId).
         /// </summary>
         public static List<Dictionary<string, string>> RecoverDepositList { get; } = new List<Dictionary<string, string>>();
 
@@ -83,9 +80,6 @@ namespace GameTaiyou
 
         public bool IsInit { get; private set; }
         public bool CrashReporterEnabled { get; private set; }
-        public string GameCode { get; private set; }
-        public bool IsTest { get; private set; }
-        public bool IsThird { get; private set; }
 
         /// <summary>True while the login page is open (from startLogin until the next frame).</summary>
         public bool LoginPageShowing { get; private set; }
@@ -98,11 +92,6 @@ namespace GameTaiyou
         private ReceivedChangeLanguageDelegate languageCallback;
         private ReceivedResourceLanguageDelegate languageResourceCallback;
         private Action serviceCancelCallback;
-        private Action logoutCallback;
-        private Action userPageLogout;
-        private Action<string, bool> userPageLink;
-        private Action userPageLinkReward;
-        private int webBillingPage;
 
         public void CrashReporterInit()
         {
@@ -113,9 +102,6 @@ namespace GameTaiyou
         public void Init(string gameCode, bool isTest, bool isThird, string language)
         {
             Debug.Log($"TaiyouSDK >> Init: gameCode={gameCode}, isTest={isTest}, isThird={isThird}, language={language}");
-            GameCode = gameCode;
-            IsTest = isTest;
-            IsThird = isThird;
             SDKData.Language = language;
             SDKData.UserSelectLanguage = language;
             RunNextFrame(() =>
@@ -145,9 +131,10 @@ namespace GameTaiyou
             serviceCancelCallback = callback;
         }
 
+        /// <summary>Nothing signs out on the SDK side here, so the listener is never called.</summary>
         public void SetLogoutCallBack(Action callback)
         {
-            logoutCallback = callback;
+            Debug.Log("TaiyouSDK >> SetLogoutCallBack: listener set");
         }
 
         public void SetFCMTokenCallBack(SDKPushNotification.ReceivedFCMTokenDelegate callback)
@@ -190,45 +177,11 @@ namespace GameTaiyou
             });
         }
 
-        /// <summary>The player signs out in the SDK's own UI: the account page's logout answer if it is open, else the logout listener.</summary>
-        public void Logout()
-        {
-            Debug.Log("TaiyouSDK >> Logout: userId=" + SDKData.GetUserId());
-            SDKData.SignOut();
-            if (UserPageShowing)
-            {
-                UserPageShowing = false;
-                userPageLogout?.Invoke();
-            }
-            else
-            {
-                logoutCallback?.Invoke();
-            }
-        }
-
+        /// <summary>Opens the account page; the player neither signs out nor links there, so its listeners are not called.</summary>
         public void OpenUserPage(Action onLogout, Action<string, bool> onLink, Action onLinkReward)
         {
             Debug.Log("TaiyouSDK >> OpenUserPage: userId=" + SDKData.GetUserId());
             UserPageShowing = true;
-            userPageLogout = onLogout;
-            userPageLink = onLink;
-            userPageLinkReward = onLinkReward;
-        }
-
-        /// <summary>The player links the account on the open account page; a first link also answers the link reward.</summary>
-        public void LinkAccount(bool isFirst)
-        {
-            if (!UserPageShowing)
-            {
-                Debug.LogWarning("TaiyouSDK >> LinkAccount: account page not open");
-                return;
-            }
-            Debug.Log($"TaiyouSDK >> LinkAccount: userName={SDKData.GetUserName()}, isFirst={isFirst}");
-            userPageLink?.Invoke(SDKData.GetUserName(), isFirst);
-            if (isFirst)
-            {
-                userPageLinkReward?.Invoke();
-            }
         }
 
         /// <summary>
@@ -251,9 +204,8 @@ namespace GameTaiyou
 
         public void ShowFloatingMenu(bool show)
         {
-            SDKFloatingMenu menu = GetComponent<SDKFloatingMenu>();
-            menu.IsShowing = show && !menu.UserHidden;
-            Debug.Log($"TaiyouSDK >> ShowFloatingMenu: show={show}, userHidden={menu.UserHidden}, showing={menu.IsShowing}");
+            GetComponent<SDKFloatingMenu>().IsShowing = show;
+            Debug.Log($"TaiyouSDK >> ShowFloatingMenu: show={show}");
         }
 
         public void SetLanguage(string language, bool reloadResource)
@@ -342,22 +294,12 @@ namespace GameTaiyou
                 onError?.Invoke(response);
                 return;
             }
-            if (answer == BillingAnswer.Pending)
-            {
-                return;
-            }
             RunNextFrame(() =>
             {
                 if (answer == BillingAnswer.Paid)
                 {
                     response.result = 0;
                     response.platformOrderId = "LOCAL" + (++orderCounter).ToString("D6");
-                    Dictionary<string, string> recovered = TakeRecoverEntry(productId);
-                    if (recovered != null)
-                    {
-                        recovered.TryGetValue("originalOrderId", out response.originalOrderId);
-                        recovered.TryGetValue("originalPlatformOrderId", out response.originalPlatformOrderId);
-                    }
                     Debug.Log("TaiyouSDK >> purchase: paid, " + response.ToJson());
                     onSuccess?.Invoke(response);
                 }
@@ -381,14 +323,9 @@ namespace GameTaiyou
                 return;
             }
             WebBillingShowing = true;
-            int page = ++webBillingPage;
-            if (answer == BillingAnswer.Pending)
-            {
-                return;
-            }
             RunNextFrame(() =>
             {
-                if (!WebBillingShowing || page != webBillingPage)
+                if (!WebBillingShowing)
                 {
                     return;
                 }
@@ -404,20 +341,6 @@ namespace GameTaiyou
                     CancelService();
                 }
             });
-        }
-
-        private static Dictionary<string, string> TakeRecoverEntry(string productId)
-        {
-            for (int i = 0; i < RecoverDepositList.Count; i++)
-            {
-                if (RecoverDepositList[i].TryGetValue("recoverPID", out string pid) && pid == productId)
-                {
-                    Dictionary<string, string> entry = RecoverDepositList[i];
-                    RecoverDepositList.RemoveAt(i);
-                    return entry;
-                }
-            }
-            return null;
         }
 
         private bool CheckInit(string what)

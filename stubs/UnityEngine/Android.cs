@@ -1,6 +1,7 @@
 // Stand-in for the phone's Java side (AndroidJavaClass / AndroidJavaObject): android.os.Build$VERSION.SDK_INT
 // comes from a setting, java.lang.System.exit ends the player, and the activity's SDK objects accept every
-// call and answer with their type's default (an object for an object). Calls are logged and kept in Calls.
+// call and answer with their type's default (an object for an object) unless Answers holds one. Calls are
+// logged and kept in Calls.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -9,6 +10,9 @@ namespace UnityEngine
     {
         /// <summary>Every call made on the Java side, as "class.method(args)".</summary>
         public static readonly List<string> Calls = new List<string>();
+
+        /// <summary>What the Java side answers instead of the type's default, by "class.member" (e.g. "meepoUnity.enableMeepo").</summary>
+        public static readonly Dictionary<string, object> Answers = new Dictionary<string, object>();
 
         protected readonly string className;
 
@@ -47,6 +51,8 @@ namespace UnityEngine
             var call = $"{className}.{member}({string.Join(", ", args)})";
             Calls.Add(call);
             Debug.Log("AndroidJavaObject >> " + call);
+            if (Answers.TryGetValue(className + "." + member, out var answer))
+                return (T)answer;
             if (typeof(T) == typeof(AndroidJavaObject))
                 return (T)(object)new AndroidJavaObject(member);
             return default(T);

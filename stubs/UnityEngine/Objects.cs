@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's scene objects: Object, GameObject, components and MonoBehaviour with
-// the engine's call order (Awake inside AddComponent, Start before the first Update, OnDestroy), and
-// coroutines (null, WaitForSeconds, async operations, nested enumerators and coroutines).
+// the engine's call order (Awake inside AddComponent, or on activation for a component added to an
+// inactive object; Start before the first Update, OnDestroy), and coroutines (null, WaitForSeconds,
+// async operations, nested enumerators and coroutines).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -88,6 +89,19 @@ namespace UnityEngine
         public void SetActive(bool value)
         {
             active = value;
+            if (activeInHierarchy)
+                Wake();
+        }
+
+        /// <summary>Components added while the object was inactive get Awake and OnEnable once it is active.</summary>
+        void Wake()
+        {
+            foreach (var c in components.ToArray())
+                if (c is MonoBehaviour mb && !mb.awoken)
+                    mb.Wake();
+            foreach (var child in transform.children.ToArray())
+                if (child.gameObject.active)
+                    child.gameObject.Wake();
         }
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
@@ -98,11 +112,8 @@ namespace UnityEngine
             c.gameObjectRef = this;
             c.name = name;
             components.Add(c);
-            if (c is MonoBehaviour mb && prefab == null)
-            {
-                mb.Send("Awake");
-                mb.Send("OnEnable");
-            }
+            if (c is MonoBehaviour mb && prefab == null && activeInHierarchy)
+                mb.Wake();
             return c;
         }
 
@@ -251,6 +262,7 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         bool started;
+        internal bool awoken;
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -272,6 +284,13 @@ namespace UnityEngine
         public void StopAllCoroutines()
         {
             Player.Coroutines.RemoveAll(co => co.owner == this);
+        }
+
+        internal void Wake()
+        {
+            awoken = true;
+            Send("Awake");
+            Send("OnEnable");
         }
 
         internal void RunStart()
