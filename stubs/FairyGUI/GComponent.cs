@@ -136,7 +136,7 @@ namespace FairyGUI
         }
 
         /// <summary>Depth-first search among shown objects, this one included.</summary>
-        internal GObject FindShown(string objName)
+        internal override GObject FindShown(string objName)
         {
             if (!isShown)
             {
@@ -148,8 +148,7 @@ namespace FairyGUI
             }
             foreach (var child in children)
             {
-                var found = child is GComponent component ? component.FindShown(objName)
-                    : child.isShown && child.name == objName ? child : null;
+                var found = child.FindShown(objName);
                 if (found != null)
                 {
                     return found;
@@ -275,9 +274,7 @@ namespace FairyGUI
         {
             for (var i = children.Count - 1; i >= 0; i--)
             {
-                var page = children[i];
-                var found = page is GComponent component ? component.FindShown(objName)
-                    : page.isShown && page.name == objName ? page : null;
+                var found = children[i].FindShown(objName);
                 if (found != null)
                 {
                     return found;

@@ -105,6 +105,9 @@ namespace FairyGUI
         }
 
         /// <summary>Own visible flag and, with a "show" controller, its page.</summary>
+        /// <summary>This object when it is shown and has the name; a component also searches its children.</summary>
+        internal virtual GObject FindShown(string objName) => isShown && name == objName ? this : null;
+
         internal bool isShown
         {
             get
