@@ -175,6 +175,12 @@ public  class SymbolDefines
     {
         AddDefines(SDK_USE_IXMETRA);
         AddDefines(USE_MULTIPLE_LANGUAGE);
+#if USE_TAIYOU
+        AddDefines("USE_TAIYOU");
+#endif
+#if USE_IXMETRA_NA
+        AddDefines(SDK_USE_IXMETRA_NA);
+#endif
     }
     private static void init_others()
     {
