@@ -30,6 +30,9 @@ public class LaunchTests : Harness
         RunUntil(() => Visible("zh_cn") != null);
 
         Assert.False(File.Exists(oldCache));
+        // The splash item of the playlist prefab played to its end before the language page.
+        Assert.EndsWith("video/splash.mp4", DownloadUICtrl.listPlayer.MediaPath);
+        Assert.Equal(3, DownloadUICtrl.listPlayer.Control.GetCurrentTime());
         Assert.Equal(Defines.Identification.ToString(), PlayerPrefs.GetString(Defines.IdentifyKey));
         Assert.Equal("正在初始化，請稍候...", LanguageContent.config["GameUpdate_SDK_Init"]);
         var sdk = GameObject.Find("SDKManager");

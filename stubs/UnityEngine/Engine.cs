@@ -52,7 +52,15 @@ namespace UnityEngine
 
         public static string dataPath => Player.DataPath;
         public static string streamingAssetsPath => Player.DataPath + "/StreamingAssets";
-        public static string persistentDataPath => Player.PersistentDataPath;
+        /// <summary>A folder that exists, as on a device.</summary>
+        public static string persistentDataPath
+        {
+            get
+            {
+                Directory.CreateDirectory(Player.PersistentDataPath);
+                return Player.PersistentDataPath;
+            }
+        }
         public static RuntimePlatform platform => Player.Platform;
         public static bool isEditor => false;
         public static NetworkReachability internetReachability => Player.Reachability;
@@ -221,7 +229,8 @@ namespace UnityEngine
 
         public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation { isDone = true };
 
-        /// <summary>Prefab file: {"name":"X","components":["Full.Type.Name"],"children":[{...}]}.</summary>
+        /// <summary>Prefab file: {"name":"X","components":["Full.Type.Name"],"children":[{...}]}; a component
+        /// with serialized fields is {"type":"Full.Type.Name","fields":{...}}.</summary>
         static GameObject LoadPrefab(string json) => BuildPrefab(JObject.Parse(json));
 
         static GameObject BuildPrefab(JObject node)
@@ -229,7 +238,9 @@ namespace UnityEngine
             var go = new GameObject((string)node["name"] ?? "GameObject", false);
             go.prefab = new PrefabInfo();
             foreach (var c in node["components"] ?? new JArray())
-                go.prefab.Components.Add((string)c);
+                go.prefab.Components.Add(c is JObject typed
+                    ? new KeyValuePair<string, JObject>((string)typed["type"], (JObject)typed["fields"])
+                    : new KeyValuePair<string, JObject>((string)c, null));
             foreach (var child in node["children"] ?? new JArray())
                 BuildPrefab((JObject)child).transform.SetParent(go.transform);
             return go;

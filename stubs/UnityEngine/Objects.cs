@@ -6,6 +6,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace UnityEngine
 {
@@ -106,12 +108,17 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
-        public Component AddComponent(Type type)
+        public Component AddComponent(Type type) => AddComponent(type, null);
+
+        /// <summary>A prefab's serialized fields are set before Awake, as in the engine.</summary>
+        internal Component AddComponent(Type type, JObject fields)
         {
             var c = (Component)Activator.CreateInstance(type, true);
             c.gameObjectRef = this;
             c.name = name;
             components.Add(c);
+            if (fields != null)
+                JsonConvert.PopulateObject(fields.ToString(), c);
             if (c is MonoBehaviour mb && prefab == null && activeInHierarchy)
                 mb.Wake();
             return c;
@@ -167,8 +174,8 @@ namespace UnityEngine
                 child.gameObject.Clone(copy.transform);
             if (info != null)
             {
-                foreach (var typeName in info.Components)
-                    copy.AddComponent(PrefabInfo.FindType(typeName));
+                foreach (var component in info.Components)
+                    copy.AddComponent(PrefabInfo.FindType(component.Key), component.Value);
             }
             else
             {
@@ -182,7 +189,8 @@ namespace UnityEngine
 
     internal class PrefabInfo
     {
-        public List<string> Components = new List<string>();
+        /// <summary>Type name and serialized fields (or null) of each component.</summary>
+        public List<KeyValuePair<string, JObject>> Components = new List<KeyValuePair<string, JObject>>();
 
         internal static Type FindType(string fullName)
         {
@@ -261,7 +269,7 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        bool started;
+        internal bool started;
         internal bool awoken;
 
         public Coroutine StartCoroutine(IEnumerator routine)

@@ -69,13 +69,16 @@ namespace UnityEngine
             Time.Advance();
             foreach (var mb in Behaviours())
                 mb.RunStart();
+            // A component added during this frame's Start pass gets its Start next frame, before its first Update.
             foreach (var mb in Behaviours())
-                mb.Send("Update");
+                if (mb.started)
+                    mb.Send("Update");
             foreach (var co in Coroutines.ToArray())
                 co.Step();
             Context.Pump();
             foreach (var mb in Behaviours())
-                mb.Send("LateUpdate");
+                if (mb.started)
+                    mb.Send("LateUpdate");
             foreach (var go in Scene.ToArray())
                 if (go.destroyed)
                     Object.DestroyImmediate(go);
