@@ -207,7 +207,10 @@ public class UpdateTests : Harness
         LaunchUntil(() => AppDomain.CurrentDomain.GetData("HotfixManager.Entry") != null);
 
         Assert.Contains("LoadMetadataForAOTAssembly:mscorlib.dll. mode:SuperSet ret:OK, len:" + new FileInfo(LocalData + "mscorlib.dll").Length + ",i:0", log);
-        Assert.Contains(log, l => l.StartsWith("LoadMetadataForAOTAssembly:System.dll. mode:SuperSet ret:BAD_IMAGE") && l.EndsWith("i:2"));
+        // The build's copies in StreamingAssets; Scripts.3rdParty.dll has none and fails three times.
+        foreach (var name in new[] { "System.dll", "System.Core.dll", "Scripts.App.dll" })
+            Assert.Contains("LoadMetadataForAOTAssembly:" + name + ". mode:SuperSet ret:OK, len:" + new FileInfo(Path.Combine(Application.streamingAssetsPath, name)).Length + ",i:0", log);
+        Assert.Contains(log, l => l.StartsWith("LoadMetadataForAOTAssembly:Scripts.3rdParty.dll. mode:SuperSet ret:BAD_IMAGE") && l.EndsWith("i:2"));
     }
 
     [Fact]
