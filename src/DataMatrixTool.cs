@@ -120,9 +120,9 @@ public class DataMatrixTool : MonoBehaviour
         BitMatrix data = new BitMatrix(width + borderWidth, height + borderWidth);
         // Starts all white, so flip only ever turns the dark cells on.
         data.clear();
-        for (int j = 0; j < width; j++)
+        for (int j = 0; j < enclosingPoints[2]; j++)
         {
-            for (int y = 0; y < height; y++)
+            for (int y = 0; y < enclosingPoints[3]; y++)
             {
                 if (matrix[j + enclosingPoints[0], y + enclosingPoints[1]])
                 {

@@ -23,19 +23,23 @@ public class ComponentTests : Harness
         SDKLaunch.RegisterSDK();
         const string text = "https://example.org/launcher?id=42";
 
-        var texture = SDKManager.Instance.GetMethods("DataMatrixTool")
-            .InvokeR<string, int, int, Texture2D>("GetTempleImage", text, 256, 256);
+        // 40: the writer's quiet zone is under the 10-cell border.
+        foreach (var size in new[] { 256, 40 })
+        {
+            var texture = SDKManager.Instance.GetMethods("DataMatrixTool")
+                .InvokeR<string, int, int, Texture2D>("GetTempleImage", text, size, size);
 
-        int w = texture.width, h = texture.height;
-        var pixels = texture.GetPixels32();
-        var source = new RGBLuminanceSource(pixels.Select(p => p.r).ToArray(), w, h, RGBLuminanceSource.BitmapFormat.Gray8);
-        Assert.Equal(text, new BarcodeReaderGeneric().Decode(source)?.Text);
-        bool Dark(int x, int y) => pixels[y * w + x].r == 0;
-        for (var y = 0; y < h; y++)
-            for (var x = 0; x < w; x++)
-                if (x < 10 || y < 10 || x >= w - 10 || y >= h - 10)
-                    Assert.False(Dark(x, y), $"border pixel {x},{y}");
-        Assert.True(Dark(10, 10) && Dark(w - 11, 10) && Dark(10, h - 11), "finder patterns start at the border");
+            int w = texture.width, h = texture.height;
+            var pixels = texture.GetPixels32();
+            var source = new RGBLuminanceSource(pixels.Select(p => p.r).ToArray(), w, h, RGBLuminanceSource.BitmapFormat.Gray8);
+            Assert.Equal(text, new BarcodeReaderGeneric { Options = { PureBarcode = true } }.Decode(source)?.Text);
+            bool Dark(int x, int y) => pixels[y * w + x].r == 0;
+            for (var y = 0; y < h; y++)
+                for (var x = 0; x < w; x++)
+                    if (x < 10 || y < 10 || x >= w - 10 || y >= h - 10)
+                        Assert.False(Dark(x, y), $"border pixel {x},{y}");
+            Assert.True(Dark(10, 10) && Dark(w - 11, 10) && Dark(10, h - 11), "finder patterns start at the border");
+        }
     }
 
     // ---- Job 19: voice recording ----
