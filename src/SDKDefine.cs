@@ -100,14 +100,14 @@ public class AndroidConfig_App
 
 #pragma warning restore 0649
 
-/// <summary>
-/// dialogId defaults to 1, and the three button labels default to empty strings rather than null.
-/// </summary>
 public enum SDKDialogID
 {
     SDKInitNoticeTip = 1, // SDK初始化失败提示
 }
 
+/// <summary>
+/// dialogId defaults to 1, and the three button labels default to empty strings rather than null.
+/// </summary>
 public class NativeDialogParam
 {
     public int dialogId = 1;

@@ -52,15 +52,7 @@ namespace UnityEngine
 
         public static string dataPath => Player.DataPath;
         public static string streamingAssetsPath => Player.DataPath + "/StreamingAssets";
-        /// <summary>A folder that exists, as on a device.</summary>
-        public static string persistentDataPath
-        {
-            get
-            {
-                Directory.CreateDirectory(Player.PersistentDataPath);
-                return Player.PersistentDataPath;
-            }
-        }
+        public static string persistentDataPath => Player.PersistentDataPath;
         public static RuntimePlatform platform => Player.Platform;
         public static bool isEditor => false;
         public static NetworkReachability internetReachability => Player.Reachability;

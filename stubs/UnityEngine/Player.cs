@@ -45,6 +45,8 @@ namespace UnityEngine
             Quitting = false;
             Time.Reset();
             PlayerPrefs.Unload();
+            // The persistent folder exists from the start, as on a device.
+            Directory.CreateDirectory(PersistentDataPath);
             SynchronizationContext.SetSynchronizationContext(Context);
             Context.MainThread = Thread.CurrentThread;
         }
