@@ -47,7 +47,7 @@ public class AppMain
             Assembly assembly = await LoadAssembly(HotFixPath);
 
             // 统一，全部使用反射方式调用
-            assembly.GetType("HotfixManager").GetMethod("Entry").Invoke(null, null);
+            assembly?.GetType("HotfixManager").GetMethod("Entry").Invoke(null, null);
         }
         else
         {

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.IO;
 using System;
+using System.Runtime.CompilerServices;
 using System.Text;
 
 public class RecordAudioListener : MonoBehaviour
@@ -91,7 +92,10 @@ public class RecordAudioListener : MonoBehaviour
 
     /// <summary>
     /// 录制音频回调
+    /// Runs on the audio thread; it and stopRecordAudio hold the same lock, so a stop waits for the
+    /// samples being written.
     /// </summary>
+    [MethodImpl(MethodImplOptions.Synchronized)]
     public void OnRecordAudioData(float[] data, int channels)
     {               
         audioChannel = channels;
@@ -201,6 +205,7 @@ public class RecordAudioListener : MonoBehaviour
         }
     }
 
+    [MethodImpl(MethodImplOptions.Synchronized)]
     public void stopRecordAudio()
     {
         Debug.Log("stopRecordAudio 音频文件路径：" + audioFilePath);
@@ -211,8 +216,10 @@ public class RecordAudioListener : MonoBehaviour
             isRecordingAudio = false;
 
             // The gap between the last callback and the stop is padded before the sizes are
-            // written, so the file length matches the time recorded.
-            TryCompensateBlankVoice();
+            // written, so the file length matches the time recorded. Without a file (no audio
+            // callback since the start) there is nothing to pad.
+            if (mFileStream != null)
+                TryCompensateBlankVoice();
             // A zero timestamp turns off padding until the next start.
             lastAudioTimeStamp = 0;
 

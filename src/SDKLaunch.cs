@@ -41,13 +41,14 @@ public class SDKLaunch
             if (SymbolDefines.Has("USE_TTSDK"))
             {
                 Debug.Log("LaunchSDK >> InitSDK : TTSDK");
-                // Only the editor continues at once here. On a device the TTSDK branch falls
-                // through without invoking callback.
+                // Only the editor continues at once here. On a device the channel SDK is
+                // initialised first, and its first success invokes callback.
                 if (Application.isEditor)//不在编辑器执行
                 {
                     callback?.Invoke();
                     return;
                 }
+                SDKManager.Instance.InitZJSDK(callback);
             }
             else if (SymbolDefines.Has("USE_IXMETRA"))
             {

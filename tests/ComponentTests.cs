@@ -102,8 +102,42 @@ public class ComponentTests : Harness
     }
 
     [Fact]
+    public void AStopDuringAnAudioCallbackWaitsForItsSamples()
+    {
+        var listener = new GameObject("Voice").AddComponent<RecordAudioListener>();
+        listener.startRecordAudio();
+        var data = Enumerable.Repeat(0.5f, 96000).ToArray();
+        Exception thrown = null;
+        var audio = new Thread(() =>
+        {
+            try
+            {
+                for (var i = 0; i < 50; i++)
+                    listener.OnRecordAudioData(data, 2);
+            }
+            catch (Exception e)
+            {
+                thrown = e;
+            }
+        });
+        audio.Start();
+        while (!File.Exists(listener.audioFilePath) && audio.IsAlive)
+            Thread.Sleep(1);
+        Thread.Sleep(5);
+        listener.stopRecordAudio();
+        audio.Join();
+
+        Assert.Null(thrown);
+        var samples = ReadWav(out _).Length;
+        Assert.True(samples > 0 && samples % data.Length == 0, "samples " + samples);
+    }
+
+    [Fact]
     public void SizesAreWrittenWhenDestroyedWhileRecording()
     {
+        // A listener that has had no audio callback yet stops without a file.
+        new GameObject("Quiet").AddComponent<RecordAudioListener>().stopRecordAudio();
+
         var go = new GameObject("Voice");
         var listener = go.AddComponent<RecordAudioListener>();
         listener.startRecordAudio();

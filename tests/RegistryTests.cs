@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.Threading;
+using App;
 using SDK;
 using UnityEngine;
 using Xunit;
@@ -65,5 +68,42 @@ public class RegistryTests : Harness
         Assert.False(SymbolDefines.Has("USE_DEBUG_SERVER"));
 #endif
         Assert.False(SymbolDefines.Has("USE_TAIYOU"));
+    }
+
+    class Counter : IObserver
+    {
+        public int Count;
+        public List<int> MessageList => new List<int> { (int)NoticeConstApp.NOTICE_UPDATE_PROGRESS };
+        public void OnMessage(IMessage message) => Count++;
+    }
+
+    [Fact]
+    public void MessagesSentWhileAnotherThreadRegistersObserversAllArrive()
+    {
+        var steady = new Counter();
+        ObserverEvent.RegisterCommand(steady, steady.MessageList);
+        var done = false;
+        var churn = new Thread(() =>
+        {
+            while (!Volatile.Read(ref done))
+            {
+                var passing = new Counter();
+                ObserverEvent.RegisterCommand(passing, passing.MessageList);
+                ObserverEvent.UnRegisterCommand(passing);
+            }
+        });
+        churn.Start();
+        try
+        {
+            for (var i = 0; i < 20000; i++)
+                ObserverEvent.SendMessageCommand(NoticeConstApp.NOTICE_UPDATE_PROGRESS, i);
+        }
+        finally
+        {
+            Volatile.Write(ref done, true);
+            churn.Join();
+        }
+
+        Assert.Equal(20000, steady.Count);
     }
 }

@@ -273,6 +273,21 @@ public class SdkTests : Harness
     }
 
     [Fact]
+    public void OnADeviceTheTtsdkInitStepGoesOnAfterTheChannelSdkInitSucceeds()
+    {
+        var bridge = RegisterByteDance();
+        SymbolDefines.AddDefines(SymbolDefines.SDK_USE_TTSDK);
+        var goesOn = 0;
+
+        SDKLaunch.InitSDK(() => goesOn++);
+        Assert.Contains("currentActivity.InitSDK()", Calls);
+        Assert.Equal(0, goesOn);
+        bridge.OnSDKCallback(Json(SDK_OnMsgCmd.Initialize, 0));
+
+        Assert.Equal(1, goesOn);
+    }
+
+    [Fact]
     public void PayDropsARepeatWhileOneIsOpenAndTheBillingAnswersUnpaid()
     {
         var zj = InitTaiyou().ZJMethod;

@@ -159,6 +159,21 @@ public class UiTests : Harness
         Assert.Equal(0, list().selectedIndex);
     }
 
+    [Fact]
+    public void ListListenerOfANamedChildListTakesItsRowClicks()
+    {
+        LoadingScreen();
+        SymbolDefines.AddDefines("USE_TAIYOU");
+        UIDebugServerView.Init(new Parameter());
+        var picked = new List<object>();
+
+        Utils.AddListListener(Page("DebugServerPage"), "ListItem", context => picked.Add(context.data));
+        var list = Visible("ListItem").asList;
+        Assert.True(list.SimulateClickItem(1));
+
+        Assert.Equal(new object[] { list.GetChildAt(1) }, picked);
+    }
+
     // ---- Job 10: notice box ----
 
     [Fact]
@@ -278,7 +293,7 @@ public class UiTests : Harness
         reader.Initialize(JsonConvert.SerializeObject(new JsonBundleData { version = "1", list = { cg } }));
         DownloadUICtrl.Instance.DepInfoReader = reader;
         var file = ResourceReader.GetPersistentDataPath(cg);
-        var calls = new int[4];
+        var calls = new int[5];
 
         CdnFolder.Write(file, Mp4(250));
         DownloadUICtrl.ShowVideoByCG(() => calls[0]++);
@@ -304,6 +319,11 @@ public class UiTests : Harness
         DownloadUICtrl.CloseVideoView();
         Assert.Null(Visible("FullScreenBtn"));
         Player.Run(null, 10);
-        Assert.Equal(new[] { 1, 1, 1, 1 }, calls);
+
+        // A language out of the table's range shows no video and still calls back.
+        Defines.Language = 4;
+        DownloadUICtrl.ShowVideoByCG(() => calls[4]++);
+        Assert.Null(Visible("FullScreenBtn"));
+        Assert.Equal(new[] { 1, 1, 1, 1, 1 }, calls);
     }
 }

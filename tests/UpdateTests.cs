@@ -122,6 +122,26 @@ public class UpdateTests : Harness
         Assert.Contains("UIScreenVideoView >> init View ", log);
     }
 
+    [Fact]
+    public void AFailedUnzipOfTheShippedFilesFailsTheAssetPackStep()
+    {
+        SymbolDefines.Init_New();
+        LanguageContent.Load();
+        DownloadUICtrl.ShowLoadingProgressUI();
+        var pack = cdn.CacheFile("data/pack/a", new byte[] { 1 });
+        var absent = new AssetBundleDesc { orginName = "data/ui/absent", hashName = "absent", fileVersion = 1 };
+        var reader = new ResourceReader();
+        reader.Initialize(Newtonsoft.Json.JsonConvert.SerializeObject(new JsonBundleData { version = "2.11.1", list = { pack, absent }, assetPackList = { pack.orginName } }));
+        bool? result = null;
+
+        typeof(DownLoadCtrl).GetMethod("SartAssetBundleUnzip", BindingFlags.Instance | BindingFlags.NonPublic)
+            .Invoke(new DownLoadCtrl { skipUnzip = false }, new object[] { reader, new Action<bool>(ok => result = ok) });
+        RunUntil(() => result != null, 20000);
+
+        Assert.False(result);
+        Assert.False(File.Exists(ResourceReader.GetPersistentDataPath(pack)));
+    }
+
     AssetBundleDesc[] CatalogueUpdate(bool wifi)
     {
         KeepCache();

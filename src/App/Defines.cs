@@ -747,10 +747,13 @@ namespace App
         private static void SendMessageCommand(IMessage note)
         {
             List<IObserver> resultList = new List<IObserver>();
-            foreach (var kvp in m_MessageDict)
+            lock (lockObj)
             {
-                if (kvp.Value.Contains(note.ID))
-                    resultList.Add(kvp.Key);
+                foreach (var kvp in m_MessageDict)
+                {
+                    if (kvp.Value.Contains(note.ID))
+                        resultList.Add(kvp.Key);
+                }
             }
 
             if (resultList != null && resultList.Count > 0)

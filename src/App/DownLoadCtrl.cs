@@ -836,6 +836,11 @@ namespace App
                 {
                         StartUnzipFiles(reader,(succ)=>
                         {
+                                if (!succ)
+                                {
+                                    finish?.Invoke(false);
+                                    return;
+                                }
                                 DownloadUICtrl.ShowVideoByDownloadResource();
                                 StartDownloadCacheSubPacks(reader, finish);
                         });
@@ -931,14 +936,14 @@ namespace App
             int valueBuilder = Convert.ToInt32(verArgs[2]);
             var value = GameUpdateState.None; // 默认状态
             Version version = Defines.AppVersion;
-            if (version.Major < valueMajor || version.Minor < valueMinor)
+            if (version.Major < valueMajor || version.Major == valueMajor && version.Minor < valueMinor)
             {
                 value = GameUpdateState.ForceUpdate;
             }
             else
             {
                 // 比较小号，是否提示更新
-                value = version.Build < valueBuilder ? GameUpdateState.SuggestionUpdate : GameUpdateState.None;
+                value = version < new Version(valueMajor, valueMinor, valueBuilder) ? GameUpdateState.SuggestionUpdate : GameUpdateState.None;
             }
 
             if (value == GameUpdateState.None)

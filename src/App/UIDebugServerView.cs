@@ -339,7 +339,11 @@ namespace App
                     }
                 }
             }
-            // The list is refreshed whether or not the request succeeded.
+            request.Dispose();
+            // The list is refreshed whether or not the request succeeded, unless OK or Cancel has
+            // closed the page meanwhile.
+            if (uiObj == null)
+                yield break;
             ShowListInfo();
         }
 

@@ -226,6 +226,13 @@ namespace App
                 "login_cg_1920x1080.mp4",
                 "login_cg_1920x1080.mp4"
             };
+            // As in ShowView, a value of 4 or more shows no video; the callback still runs.
+            if (Defines.Language >= videoNames.Length)
+            {
+                Debug.LogError("DownloadUICtrl.ShowVideoByCG: Defines.Language is out of range.");
+                callback?.Invoke();
+                return;
+            }
             videoData.videoPath = videoNames[Defines.Language];
             // Under these SDK symbols, login.mp4 replaces the language-specific file.
             if (SymbolDefines.Has("USE_TTSDK") || SymbolDefines.Has("USE_JJSDK"))

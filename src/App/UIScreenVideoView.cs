@@ -142,6 +142,8 @@ namespace App
 
         public void CloseVideo()
         {
+            // Stopping closes the media, which raises Closing; the page stops listening first.
+            m_mediaPlayer?.Events.RemoveListener(PlayEvent);
             videoControl?.OnStop();
             m_VideoWrapper?.Dispose();
             m_VideoWrapper = null;

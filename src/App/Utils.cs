@@ -284,7 +284,7 @@ namespace App
         {
             if (gCom != null)
 
-                AddListener(gCom.GetChild(gObjectName).asList, click, clear);
+                AddListListener(gCom.GetChild(gObjectName).asList, click, clear);
         }
 
         public static void AddListener(GObject obj, EventCallback0 click, bool clear = true)
@@ -601,7 +601,7 @@ namespace App
         {
             try
             {
-                FileStream fs = new FileStream(file, FileMode.Open);
+                FileStream fs = new FileStream(file, FileMode.Open, FileAccess.Read);
                 byte[] retVal = new MD5CryptoServiceProvider().ComputeHash(fs);
                 fs.Close();
 

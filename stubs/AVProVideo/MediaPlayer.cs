@@ -196,11 +196,17 @@ namespace RenderHeads.Media.AVProVideo
         }
 
         /// <summary>
-        /// Lets go of the media: no more events until the next OpenMedia.
+        /// Lets go of the media: Closing when one was open, then no more events until the next
+        /// OpenMedia.
         /// </summary>
         void IMediaControl.CloseMedia()
         {
+            var wasOpen = state != MediaState.Closed;
             ResetMedia();
+            if (wasOpen)
+            {
+                RaiseEvent(MediaPlayerEvent.EventType.Closing, ErrorCode.None);
+            }
         }
 
         double IMediaInfo.GetDuration()
