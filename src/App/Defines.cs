@@ -62,14 +62,14 @@ namespace App
         {
             get
             {
-                var defaultValue = 0;
+                var defaultValue = (int)LanguageType.CN;
                 if (SymbolDefines.Has("USE_IXMETRA_NA"))
                 {
-                    defaultValue = 2;
+                    defaultValue = (int)LanguageType.EN;
                 }
                 else if (SymbolDefines.Has("USE_IXMETRA"))
                 {
-                    defaultValue = 1;
+                    defaultValue = (int)LanguageType.TC;
                 }
                 if (!Utils.HasKey("used_language"))
                 {
@@ -501,10 +501,10 @@ namespace App
             Debug.Log("SetNewIdentifyKey >> " + Identification + ",Local=" + Utils.GetString(IdentifyKey));
         }
 
-        public static void SetUnzipStatus(int mUnzipId)
+        public static void SetUnzipStatus(int unzipId)
         {
-            Utils.SetInt(ASSERT_VERSION, mUnzipId);
-            Debug.Log("SetUnzipStatus >> " + $"{mUnzipId}, local mUnzipId={Utils.GetInt(ASSERT_VERSION)}");
+            Utils.SetInt(ASSERT_VERSION, unzipId);
+            Debug.Log("SetUnzipStatus >> " + $"{unzipId}, local mUnzipId={Utils.GetInt(ASSERT_VERSION)}");
         }
 
         public static void ClearUnzipStatus()
@@ -647,9 +647,9 @@ namespace App
 
         }
 
-        public void SetMsg(int name, object body)
+        public void SetMsg(int id, object body)
         {
-            m_id = name;
+            m_id = id;
             m_body = body;
         }
         public int ID { get { return m_id; } }
@@ -729,16 +729,16 @@ namespace App
 
         public static void SendMessageCommand(NoticeConstApp message, object body = null)
         {
-            Message another = new Message();
-            another.SetMsg((int)message, body);
-            SendMessageCommand(another);
+            Message msg = new Message();
+            msg.SetMsg((int)message, body);
+            SendMessageCommand(msg);
         }
 
         public static void SendMessageCommand(int message, object body = null)
         {
-            Message another = new Message();
-            another.SetMsg(message, body);
-            SendMessageCommand(another);
+            Message msg = new Message();
+            msg.SetMsg(message, body);
+            SendMessageCommand(msg);
         }
 
         /// <summary>

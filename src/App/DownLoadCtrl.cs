@@ -207,7 +207,7 @@ namespace App
             string gameInfo = Convert.ToString(serverDict[appKey]);
 
             string[] gameArgs = gameInfo.Split(';');
-            mServerParameter.mAppVersion = Convert.ToString(gameArgs[0].Split('=')[1]);
+            mServerParameter.mAppVersion = gameArgs[0].Split('=')[1];
             mServerParameter.mUnzipId = Convert.ToInt32(gameArgs[1].Split('=')[1]);
             mServerParameter.mDownloadUrl = gameArgs[2].Split('=')[1];
             mServerParameter.mLoginEnable = Convert.ToBoolean(gameArgs[3].Split('=')[1]);
@@ -261,18 +261,18 @@ namespace App
 
         public async void GetDownloadSpeed(List<Basketball.Res.AssetBundleDesc> arrayDiff)
         {
-            int filesTotalBytes = GetFileTotalSize(arrayDiff);
-            ObserverEvent.SendMessageCommand(NoticeConstApp.NOTICE_DOWNLOAD_TIPS,filesTotalBytes*1024);
-            int lastDownloadBytes = 0;
+            int filesTotalKB = GetFileTotalSize(arrayDiff);
+            ObserverEvent.SendMessageCommand(NoticeConstApp.NOTICE_DOWNLOAD_TIPS,filesTotalKB*1024);
+            int lastDownloadedKB = 0;
 
             while (startDownload)
             {
-                int downloadBytes = GetDownloadSize();
-                SetDownloadProgress(filesTotalBytes, downloadBytes);
-                int currentSpeed = Mathf.Max(1, downloadBytes - lastDownloadBytes);
+                int downloadedKB = GetDownloadSize();
+                SetDownloadProgress(filesTotalKB, downloadedKB);
+                int currentSpeed = Mathf.Max(1, downloadedKB - lastDownloadedKB);
                 ObserverEvent.SendMessageCommand(NoticeConstApp.NOTICE_NETWORK_SPEED, currentSpeed*1024);
-                Debug.Log($"GetDownloadSpeed: {currentSpeed},lastDownloadBytes={lastDownloadBytes}, downloadBytes={downloadBytes}, filesTotalBytes={filesTotalBytes},fileCount={progressDic.Count}/{arrayDiff.Count}");
-                lastDownloadBytes = Mathf.Max(downloadBytes, lastDownloadBytes);
+                Debug.Log($"GetDownloadSpeed: {currentSpeed},lastDownloadedKB={lastDownloadedKB}, downloadedKB={downloadedKB}, filesTotalKB={filesTotalKB},fileCount={progressDic.Count}/{arrayDiff.Count}");
+                lastDownloadedKB = Mathf.Max(downloadedKB, lastDownloadedKB);
                 await Task.Delay(1000);
             }
         }
@@ -303,15 +303,15 @@ namespace App
         }
 
 
-        private void SetDownloadProgress(int filesTotalBytes, int downloadedBytes)
+        private void SetDownloadProgress(int filesTotalKB, int downloadedKB)
         {
-            if (filesTotalBytes == 0)
+            if (filesTotalKB == 0)
             {
-                Debug.Log($"SetDownloadProgress: filesTotalBytes={filesTotalBytes}");
+                Debug.Log($"SetDownloadProgress: filesTotalKB={filesTotalKB}");
                 return;
             }
 
-            float percentage = 0.05f + ((float)downloadedBytes / filesTotalBytes) * 0.85f;
+            float percentage = 0.05f + ((float)downloadedKB / filesTotalKB) * 0.85f;
             ObserverEvent.SendMessageCommand(NoticeConstApp.NOTICE_UPDATE_PROGRESS, (int)(percentage * 100));
         }
         private int GetFileTotalSize(List<Basketball.Res.AssetBundleDesc> itemsList)
@@ -357,23 +357,23 @@ namespace App
 
                 //批量下载
                 int downloadMaxCount = 10;
-                List<List<Basketball.Res.AssetBundleDesc>> arr = new List<List<Basketball.Res.AssetBundleDesc>>();
+                List<List<Basketball.Res.AssetBundleDesc>> batches = new List<List<Basketball.Res.AssetBundleDesc>>();
                 int downloadCount = Mathf.Min(itemsList.Count, downloadMaxCount);
                 for (int i = 0; i < downloadCount; i++)
                 {
-                    arr.Add(new List<Basketball.Res.AssetBundleDesc>());
+                    batches.Add(new List<Basketball.Res.AssetBundleDesc>());
                 }
 
                 for(int i=0; i < itemsList.Count;++i )
                 {
-                    arr[i%arr.Count].Add(itemsList[i]);
+                    batches[i%batches.Count].Add(itemsList[i]);
                     
                 }
 
                 List<Task<bool>> tasks = new List<Task<bool>>();
-                for(int i=0;i< arr.Count;++i)
+                for(int i=0;i< batches.Count;++i)
                 {
-                    tasks.Add(DownloadDiffFiles(arr[i]));
+                    tasks.Add(DownloadDiffFiles(batches[i]));
                 }
 
                 //下载完成
@@ -400,23 +400,23 @@ namespace App
                 unzipProgress = 0;
                 //批量下载
                 int downloadMaxCount = 2;
-                List<List<Basketball.Res.AssetBundleDesc>> arr = new List<List<Basketball.Res.AssetBundleDesc>>();
+                List<List<Basketball.Res.AssetBundleDesc>> batches = new List<List<Basketball.Res.AssetBundleDesc>>();
                 int downloadCount = Mathf.Min(itemsList.Count, downloadMaxCount);
                 for (int i = 0; i < downloadCount; i++)
                 {
-                    arr.Add(new List<Basketball.Res.AssetBundleDesc>());
+                    batches.Add(new List<Basketball.Res.AssetBundleDesc>());
                 }
 
                 for(int i=0; i < itemsList.Count;++i )
                 {
-                    arr[i%arr.Count].Add(itemsList[i]);
+                    batches[i%batches.Count].Add(itemsList[i]);
                     
                 }
                 
                 List<Task<bool>> tasks = new List<Task<bool>>();
-                for(int i=0;i< arr.Count;++i)
+                for(int i=0;i< batches.Count;++i)
                 {
-                    tasks.Add(UnzipStreamingFiles(arr[i]));
+                    tasks.Add(UnzipStreamingFiles(batches[i]));
                 }
 
                 var results = await Task.WhenAll(tasks);
@@ -491,8 +491,7 @@ namespace App
                 {
                     if (request != null)
                     {
-                        var downloadBytes = (int)(request.downloadedBytes / 1024);
-                        progressDic[remoteFilePath] = (downloadBytes) ;
+                        progressDic[remoteFilePath] = (int)(request.downloadedBytes / 1024);
                     }
                 },Math.Max(60,info.size/100));
                 
@@ -545,9 +544,9 @@ namespace App
         /// <returns></returns>
         public static async Task<byte[]> DownloadBytesFileFromCDNResource(string url, Action<UnityWebRequest> progress = null, int timeout = 60)
         {
-            string[] cachePathArr = GetResourceCDNArrays();
+            string[] resourcePathArr = GetResourceCDNArrays();
             byte[] bytes = null;
-            await DownloadBytesFile(url, cachePathArr, progress, (data) => { bytes = data; }, timeout);
+            await DownloadBytesFile(url, resourcePathArr, progress, (data) => { bytes = data; }, timeout);
             return bytes;
         }
 
@@ -575,16 +574,16 @@ namespace App
         /// 进行文件下载
         /// </summary>
         /// <param name="url"></param>
-        /// <param name="cacheUrlArr"></param>
+        /// <param name="baseUrlArr"></param>
         /// <param name="progress"></param>
         /// <param name="complate"></param>
         /// <param name="timeout"></param>
         /// <returns></returns>
-        public static async Task DownloadBytesFile(string url, string[] cacheUrlArr, Action<UnityWebRequest> progress = null, Action<byte[]> complate = null, int timeout = 60)
+        public static async Task DownloadBytesFile(string url, string[] baseUrlArr, Action<UnityWebRequest> progress = null, Action<byte[]> complate = null, int timeout = 60)
         {
-            for (int i = 0; i < cacheUrlArr.Length; i++)
+            for (int i = 0; i < baseUrlArr.Length; i++)
             {
-                string downloadUrl = cacheUrlArr[i] + url;
+                string downloadUrl = baseUrlArr[i] + url;
                 using (UnityWebRequest request = UnityWebRequest.Get(downloadUrl))
                 {
                     request.timeout = timeout;
@@ -597,7 +596,7 @@ namespace App
 
                     if (request.isHttpError || request.isNetworkError || request.downloadHandler.data == null)
                     {
-                        if (i + 1 == cacheUrlArr.Length)
+                        if (i + 1 == baseUrlArr.Length)
                         {
                             Debug.LogError($"DownloadBytesFile: i={i + 1} ,Error={request.error},ErrorCode={request.responseCode},request.result={request.error},request.timeout={timeout},request.url={downloadUrl}");
                             complate?.Invoke(null);
@@ -668,36 +667,36 @@ namespace App
             Debug.Log($"Meepo >> StartMeepo, statt: 使用Meepo功能，取消自动解压流程。 GameStatus.Status = {GameStatus.Status}");
             SDKManager.Instance.UpdateMeepo((json) =>
             {
-                MeepoUpdateEvent eobj = Utils.JsonDeserialize<MeepoUpdateEvent>(json);
-                if (eobj.eventName == MeepoUpdateEnum.ResLoad_Download_Start.ToString())
+                MeepoUpdateEvent meepoEvent = Utils.JsonDeserialize<MeepoUpdateEvent>(json);
+                if (meepoEvent.eventName == MeepoUpdateEnum.ResLoad_Download_Start.ToString())
                 {
                     ObserverEvent.SendMessageCommand(NoticeConstApp.NOTICE_UPDATE_TIPS, "Meepo_Download_Start");
                 }
-                else if (eobj.eventName == MeepoUpdateEnum.ResLoad_Downloading.ToString())
+                else if (meepoEvent.eventName == MeepoUpdateEnum.ResLoad_Downloading.ToString())
                 {
-                    ObserverEvent.SendMessageCommand(NoticeConstApp.NOTICE_DOWNLOAD_TIPS, (int)eobj.totalSize);
-                    ObserverEvent.SendMessageCommand(NoticeConstApp.NOTICE_NETWORK_SPEED, (int)eobj.downloadSpeed);
-                    ObserverEvent.SendMessageCommand(NoticeConstApp.NOTICE_UPDATE_PROGRESS, (int)(eobj.downloadProgress * 100));
+                    ObserverEvent.SendMessageCommand(NoticeConstApp.NOTICE_DOWNLOAD_TIPS, (int)meepoEvent.totalSize);
+                    ObserverEvent.SendMessageCommand(NoticeConstApp.NOTICE_NETWORK_SPEED, (int)meepoEvent.downloadSpeed);
+                    ObserverEvent.SendMessageCommand(NoticeConstApp.NOTICE_UPDATE_PROGRESS, (int)(meepoEvent.downloadProgress * 100));
                 }
-                else if (eobj.eventName == MeepoUpdateEnum.ResLoad_Download_Finish.ToString())
+                else if (meepoEvent.eventName == MeepoUpdateEnum.ResLoad_Download_Finish.ToString())
                 {
                 }
-                else if (eobj.eventName == MeepoUpdateEnum.ResLoad_CheckHash_Start.ToString())
+                else if (meepoEvent.eventName == MeepoUpdateEnum.ResLoad_CheckHash_Start.ToString())
                 {
                     ObserverEvent.SendMessageCommand(NoticeConstApp.NOTICE_UPDATE_TIPS, "Meepo_CheckAsset_Ing");
                 }
-                else if (eobj.eventName == MeepoUpdateEnum.ResLoad_CheckHash_Finish.ToString())
+                else if (meepoEvent.eventName == MeepoUpdateEnum.ResLoad_CheckHash_Finish.ToString())
                 {
                 }
-                else if (eobj.eventName == MeepoUpdateEnum.ResLoad_Unzip_Start.ToString())
+                else if (meepoEvent.eventName == MeepoUpdateEnum.ResLoad_Unzip_Start.ToString())
                 {
                     ObserverEvent.SendMessageCommand(NoticeConstApp.NOTICE_UPDATE_TIPS, "Meepo_Unzip_Ing");
                 }
-                else if (eobj.eventName == MeepoUpdateEnum.ResLoad_Unziping.ToString())
+                else if (meepoEvent.eventName == MeepoUpdateEnum.ResLoad_Unziping.ToString())
                 {
-                    ObserverEvent.SendMessageCommand(NoticeConstApp.NOTICE_UPDATE_PROGRESS, (int)(eobj.unZipingProgress * 100));
+                    ObserverEvent.SendMessageCommand(NoticeConstApp.NOTICE_UPDATE_PROGRESS, (int)(meepoEvent.unZipingProgress * 100));
                 }
-                else if (eobj.eventName == MeepoUpdateEnum.ResLoad_Unzip_Finish.ToString())
+                else if (meepoEvent.eventName == MeepoUpdateEnum.ResLoad_Unzip_Finish.ToString())
                 {
                 }
             });
@@ -770,13 +769,13 @@ namespace App
             List<Basketball.Res.AssetBundleDesc> arrayDiff = new List<Basketball.Res.AssetBundleDesc>();
             if (!skipUnzip)             
             {
-                var orginalNameList = reader.GetItems();
-                for (int i = 0; i < orginalNameList.Count; i++)
+                var items = reader.GetItems();
+                for (int i = 0; i < items.Count; i++)
                 {
-                    if (meepoDict == null || !meepoDict.ContainsKey(orginalNameList[i].hashName))
+                    if (meepoDict == null || !meepoDict.ContainsKey(items[i].hashName))
                     {
-                        if(reader.json.assetPackList.Contains(orginalNameList[i].orginName) == false)
-                            arrayDiff.Add(orginalNameList[i]);
+                        if(reader.json.assetPackList.Contains(items[i].orginName) == false)
+                            arrayDiff.Add(items[i]);
                     }
                 }
             }
@@ -934,19 +933,19 @@ namespace App
             int valueMajor = Convert.ToInt32(verArgs[0]);
             int valueMinor = Convert.ToInt32(verArgs[1]);
             int valueBuilder = Convert.ToInt32(verArgs[2]);
-            var value = GameUpdateState.None; // 默认状态
+            var updateState = GameUpdateState.None; // 默认状态
             Version version = Defines.AppVersion;
             if (version.Major < valueMajor || version.Major == valueMajor && version.Minor < valueMinor)
             {
-                value = GameUpdateState.ForceUpdate;
+                updateState = GameUpdateState.ForceUpdate;
             }
             else
             {
                 // 比较小号，是否提示更新
-                value = version < new Version(valueMajor, valueMinor, valueBuilder) ? GameUpdateState.SuggestionUpdate : GameUpdateState.None;
+                updateState = version < new Version(valueMajor, valueMinor, valueBuilder) ? GameUpdateState.SuggestionUpdate : GameUpdateState.None;
             }
 
-            if (value == GameUpdateState.None)
+            if (updateState == GameUpdateState.None)
             {
                 finish(true);
                 return;
@@ -954,7 +953,7 @@ namespace App
 
             ObserverEvent.SendMessageCommand(NoticeConstApp.NOTICE_UPDATE_TIPS, "GameUpdate_Desc");
 
-            ENoticeBoxType enoticeType = value == GameUpdateState.ForceUpdate ? ENoticeBoxType.NormalAndNoCloseButtonType : 0;
+            ENoticeBoxType enoticeType = updateState == GameUpdateState.ForceUpdate ? ENoticeBoxType.NormalAndNoCloseButtonType : ENoticeBoxType.NormalType;
             Utils.UpdateBoxUI("GameUpdate_Desc", enoticeType, ()=>
             {
                 Application.OpenURL(mServerParameter.mDownloadUrl);
@@ -994,8 +993,8 @@ namespace App
                 if (!localReader.json.version.Equals(updateFileReader.json.version))
                 {
                     int totalSize = 0;
-                    List<Basketball.Res.AssetBundleDesc> nameList = GetDiffFiles(localReader,updateFileReader, out totalSize);
-                    if (nameList.Count > 0)
+                    List<Basketball.Res.AssetBundleDesc> diffList = GetDiffFiles(localReader,updateFileReader, out totalSize);
+                    if (diffList.Count > 0)
                     {
                         if(Defines.ReviewStatus == false)
                         {
@@ -1041,11 +1040,11 @@ namespace App
                         {
                             Utils.UpdateBoxUI("UpdateResourceDescrible", ENoticeBoxType.NormalRichType, delegate
                             {
-                                DownloadAsset(nameList, LoadState.CacheServe, DownloadRemoteReaderTask);
+                                DownloadAsset(diffList, LoadState.CacheServe, DownloadRemoteReaderTask);
                             }, GetResourceSize(totalSize));
                             return;
                         }
-                        DownloadAsset(nameList, LoadState.CacheServe, DownloadRemoteReaderTask);
+                        DownloadAsset(diffList, LoadState.CacheServe, DownloadRemoteReaderTask);
                     }
                     else
                     {

@@ -90,8 +90,7 @@ namespace App
             CDNCtrl = GCom.GetController("CDNCtrl");
             CDNCtrl.onChanged.Add(() =>
             {
-                var selectedIndex = CDNCtrl.selectedIndex;
-                Defines.CDNType = cdnList[selectedIndex];
+                Defines.CDNType = cdnList[CDNCtrl.selectedIndex];
                 Utils.SetString("CDNType", Defines.CDNType);
                 Debug.Log("GlobalData.CDNType = " + Defines.CDNType);
             });

@@ -129,7 +129,7 @@ namespace App
             // Integer division truncates. For example, 5,242,880 bytes gives 5120 KB and shows
             // "5.0M", while 800,000 bytes gives 781 KB and shows "781KB". Speed starts at -1,
             // which becomes 0 and shows "0k/s".
-            var totalSizeKB = (int)(mTotalSizeBytes / 1024);
+            var totalSizeKB = mTotalSizeBytes / 1024;
             if (totalSizeKB < 1024)
             {
                 sizeText = totalSizeKB + "KB";
@@ -139,7 +139,7 @@ namespace App
                 sizeText = (totalSizeKB / 1024f).ToString("F1") + "M";
             }
             string speedText = string.Empty;
-            var speedKB = (int)(mDownloadSpeedBytes / 1024);
+            var speedKB = mDownloadSpeedBytes / 1024;
             if (speedKB < 1024)
             {
                 speedText = speedKB + "k/s";

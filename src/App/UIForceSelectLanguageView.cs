@@ -28,13 +28,12 @@ namespace App
             this.uiObj = uiObj;
             this.uiObj.AddToStage();
 
-            // The number passed here is stored in Defines.Language: 0 simplified Chinese, 1
-            // traditional, 2 English, 3 Japanese. RegisterFont and SetLanguageBranch switch on the
-            // same numbers.
-            Utils.AddListener(GCom, "zh_cn", () => { SetLanguage(0); });
-            Utils.AddListener(GCom, "zh_tw", () => { SetLanguage(1); });
-            Utils.AddListener(GCom, "en", () => { SetLanguage(2); });
-            Utils.AddListener(GCom, "jp", () => { SetLanguage(3); });
+            // The language passed here is stored in Defines.Language as its number. RegisterFont and
+            // SetLanguageBranch switch on the same numbers.
+            Utils.AddListener(GCom, "zh_cn", () => { SetLanguage((int)LanguageType.CN); });
+            Utils.AddListener(GCom, "zh_tw", () => { SetLanguage((int)LanguageType.TC); });
+            Utils.AddListener(GCom, "en", () => { SetLanguage((int)LanguageType.EN); });
+            Utils.AddListener(GCom, "jp", () => { SetLanguage((int)LanguageType.JP); });
 
             var closeBtn = GCom.GetChild("closeBtn");
             closeBtn.visible = false;
@@ -59,19 +58,19 @@ namespace App
 
         public static void RegisterFont()
         {
-            // Value 3 and any unknown value fall to the simplified Chinese font. The three fonts
+            // JP and any unknown value fall to the simplified Chinese font. The three fonts
             // after the switch are registered for every language.
             switch (Defines.Language)
             {
-                case 1:// 繁体
+                case (int)LanguageType.TC:// 繁体
                     FontManager.RegisterFont(FontManager.GetFont("font/fzlt_zh_hk"), "FZLanTingHei-DB-BIG5");
                     UIConfig.defaultFont = "FZLanTingHei-DB-BIG5";
                     break;
-                case 2: //英文
+                case (int)LanguageType.EN: //英文
                     FontManager.RegisterFont(FontManager.GetFont("font/eurostile_english"), "Eurostile LT Std");
                     UIConfig.defaultFont = "Eurostile LT Std";
                     break;
-                case 0:
+                case (int)LanguageType.CN:
                 default:
                     FontManager.RegisterFont(FontManager.GetFont("font/fzlt_zh_cn"), "FZLanTingHeiS-DB-GB");
                     UIConfig.defaultFont = "FZLanTingHeiS-DB-GB";
@@ -84,12 +83,12 @@ namespace App
 
         public static void SetLanguageBranch()
         {
-            // Values outside 0 to 3 keep this empty branch.
+            // Values outside the four languages keep this empty branch.
             string branch = "";
             switch (Defines.Language)
             {
                 // 简体
-                case 0:
+                case (int)LanguageType.CN:
                     if (SymbolDefines.Has("USE_IXMETRA") ||SymbolDefines.Has("USE_MULTIPLE_LANGUAGE"))
                     {
                         branch = ""; // 全面支持中文，繁体
@@ -100,15 +99,15 @@ namespace App
                     }
                     break;
                 // 繁体
-                case 1:
+                case (int)LanguageType.TC:
                     branch = "tw"; //  支持简体，繁体
                     break;
                 // 英文
-                case 2:
+                case (int)LanguageType.EN:
                     branch = "en"; // 只支持英文
                     break;
                 // 日文
-                case 3:
+                case (int)LanguageType.JP:
                     branch = "jp"; //  只支持日文
                     break;
             }

@@ -75,13 +75,13 @@ namespace App
         {
             if (m_mediaPlayer)
             {
-                double duration = m_mediaPlayer.Control.GetCurrentTime();
+                double currentTime = m_mediaPlayer.Control.GetCurrentTime();
                 double totalDuration = m_mediaPlayer.Info.GetDuration();
                 // Minutes are not capped at 59: 125.7 s shows "02:05" and 3725 s shows "62:05".
-                m_duration.text = string.Format("{0:D2}:{1:D2}", (int)(duration / 60), (int)(duration % 60));
+                m_duration.text = string.Format("{0:D2}:{1:D2}", (int)(currentTime / 60), (int)(currentTime % 60));
                 m_totalDuration.text = string.Format("{0:D2}:{1:D2}", (int)(totalDuration / 60), (int)(totalDuration % 60));
                 // The slider runs from 0 to 100: 30 s of a 120 s video gives 25.
-                m_mediaSlider.value = duration / totalDuration * 100;
+                m_mediaSlider.value = currentTime / totalDuration * 100;
             }
         }
 

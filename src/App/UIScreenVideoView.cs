@@ -47,8 +47,7 @@ namespace App
 
         public void OnMessage(IMessage message)
         {
-            NoticeConstApp msg = (NoticeConstApp)message.ID;
-            if (msg == NoticeConstApp.NOTICE_SCREEN_VIDEO_FINISHED)
+            if ((NoticeConstApp)message.ID == NoticeConstApp.NOTICE_SCREEN_VIDEO_FINISHED)
             {
                 CloseVideo();
             }
@@ -154,15 +153,15 @@ namespace App
 
         public void ShowVideo()
         {
-            string videoPath = "VideoCom/VideoCom_Background_StretchToFill";
+            string prefabPath = "VideoCom/VideoCom_Background_StretchToFill";
             UIDownloadViewType videoType = videoData.m_ViewType;
 
             // An existing scene object at this path is reused. The prefab is instantiated from
             // Resources only when none is found.
-            GameObject componentStageScreen = GameObject.Find(videoPath);
+            GameObject componentStageScreen = GameObject.Find(prefabPath);
             if (componentStageScreen == null)
             {
-                componentStageScreen = GameObject.Instantiate(Resources.Load<GameObject>(videoPath));
+                componentStageScreen = GameObject.Instantiate(Resources.Load<GameObject>(prefabPath));
             }
             m_mediaPlayer = componentStageScreen.transform.Find("mediaPlayer").GetComponent<MediaPlayer>();
             m_videoObj = componentStageScreen;
@@ -259,10 +258,10 @@ namespace App
             {
                 // Outside AB_MODE the file is read under Application.dataPath. If it is absent, no
                 // media is opened.
-                string name = string.Format("{0}/data/video/{1}", Application.dataPath, videoData.videoPath);
-                if (File.Exists(name))
+                string videoFilePath = string.Format("{0}/data/video/{1}", Application.dataPath, videoData.videoPath);
+                if (File.Exists(videoFilePath))
                 {
-                    m_mediaPlayer.OpenMedia(MediaPathType.RelativeToDataFolder, name);
+                    m_mediaPlayer.OpenMedia(MediaPathType.RelativeToDataFolder, videoFilePath);
                 }
             }
 

@@ -16,7 +16,7 @@ namespace App
 
         private Controller m_NoticeTypeCtrl;
         private GTextField mTextTitle;
-        private GTextField lblName;
+        private GTextField lblDescribe;
         private GTextField textTipDesc;
 
         private string boxID;
@@ -48,7 +48,7 @@ namespace App
             this.uiObj = uiObj;
             this.uiObj.AddToStage(true);
 
-            lblName = GCom.GetChild("describeLbl").asTextField;
+            lblDescribe = GCom.GetChild("describeLbl").asTextField;
             m_NoticeTypeCtrl = GCom.GetController("noticeType");
             mTextTitle = GCom.GetChild("TextTitle").asTextField;
             textTipDesc = GCom.GetChild("describeLbl2").asTextField;
@@ -82,7 +82,7 @@ namespace App
             {
                 this.mTextTitle.text = title;
             }
-            this.lblName.text = string.Empty;
+            this.lblDescribe.text = string.Empty;
 
             // Text comes from the first available source: "message" in "parameter", then the key's
             // text entry formatted with "values", then the key itself. An entry "{0} MB" with
@@ -109,7 +109,7 @@ namespace App
             // Each box type writes to its own text field. Other types show no message.
             if (boxType == ENoticeBoxType.NormalType || boxType == ENoticeBoxType.SimpleType)
             {
-                lblName.text = message;
+                lblDescribe.text = message;
             }
             else if (boxType == ENoticeBoxType.NormalRichType)
             {

@@ -301,8 +301,7 @@ namespace App
         {
             if (gCom != null)
             {
-                var gObj = gCom.GetChild(gObjectName);
-                AddListener(gObj, click, clear);
+                AddListener(gCom.GetChild(gObjectName), click, clear);
             }
         }
 
@@ -553,8 +552,8 @@ namespace App
             StringBuilder output = new StringBuilder();
             settings.PrettyPrint = PrettyPrint;
             // Disposing the writer finishes the output before the StringBuilder is read.
-            using (JsonWriter str = new JsonWriter(output, settings))
-                str.Write(obj);
+            using (JsonWriter writer = new JsonWriter(output, settings))
+                writer.Write(obj);
             return output.ToString();
         }
 

@@ -176,16 +176,16 @@ namespace Basketball.Res
                 // first against the audio table.
                 if (orignNameSetDict != null && orignNameSetDict.ContainsKey(sourceName))
                 {
-                    var temp = orignNameSetDict[sourceName];
-                    bundleName = temp[0];
-                    shortName = temp[1];
+                    var bundleAndShortName = orignNameSetDict[sourceName];
+                    bundleName = bundleAndShortName[0];
+                    shortName = bundleAndShortName[1];
                 }
                 else
                 {
                     // Example: "data/anim/m/base/run.anim" gives shortName "run" and bundleName
                     // "data/anim/m/base". A name without '.' or '/' makes Substring throw.
-                    var _shortName = sourceName.Substring(0, sourceName.LastIndexOf('.'));
-                    shortName = _shortName.Substring(_shortName.LastIndexOf('/') + 1);
+                    var pathWithoutExtension = sourceName.Substring(0, sourceName.LastIndexOf('.'));
+                    shortName = pathWithoutExtension.Substring(pathWithoutExtension.LastIndexOf('/') + 1);
                     bundleName = sourceName.Substring(0, sourceName.LastIndexOf('/'));
                 }
                 return true;
@@ -215,13 +215,13 @@ namespace Basketball.Res
             orignNameSetDict = new Dictionary<string, List<string>>();
             shortName2FullName = new Dictionary<string, string>();
             string orignName = string.Empty;
-            foreach (var i in names)
+            foreach (var shortName in names)
             {
                 // Example: "hit" maps to "data/audio/sound/hit.ogg", with bundle
                 // "data/audio/sound" and short name "hit".
-                orignName = string.Format("data/audio/sound/{0}.ogg", i);
-                orignNameSetDict.Add(orignName, new List<string>() { AudioBoudleName, i });
-                shortName2FullName.Add(i, orignName);
+                orignName = string.Format("data/audio/sound/{0}.ogg", shortName);
+                orignNameSetDict.Add(orignName, new List<string>() { AudioBoudleName, shortName });
+                shortName2FullName.Add(shortName, orignName);
             }
         }
 
