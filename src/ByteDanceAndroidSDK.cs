@@ -128,13 +128,13 @@ public class ByteDanceAndroidSDK : ByteDanceSDK
 
     public override bool IsEmulator()
     {
-        var ret1 = simulatorUnity.Call<bool>("IsEmulator");
-        IDebug("Call IsEmulator:" + ret1, true);
+        var isEmulator = simulatorUnity.Call<bool>("IsEmulator");
+        IDebug("Call IsEmulator:" + isEmulator, true);
 
         IDebug("Call IsEmulatorFromSDK", true);
         simulatorUnity.Call("IsEmulatorFromSDK");
 
-        return ret1;
+        return isEmulator;
     }
 
     public override void QuitShowDialog()
@@ -401,9 +401,9 @@ public class ByteDanceAndroidSDK : ByteDanceSDK
 
     public override bool IsSupportRecord()
     {
-        bool supoert = highLightUnity.Call<bool>("IsSupportRecord");
-        IDebug("Call IsSupportRecord :support=" + supoert, true);
-        return supoert;
+        bool supported = highLightUnity.Call<bool>("IsSupportRecord");
+        IDebug("Call IsSupportRecord :support=" + supported, true);
+        return supported;
     }
 
     public override string GenerateHighlightTask(string processConfigJson)

@@ -160,7 +160,7 @@ public class TaiyouSdk : MonoBehaviour
     /// Index order is shared by Defines.Language, SwitchLanguage and the intData sent from
     /// onResourceLanguageSuccess; reordering changes what every index means.
     /// </summary>
-    private string[] langArray = new string[4]
+    private string[] langArray = new string[(int)LanguageType.MAX]
        {
             "zh-CN",
             "zh-TW",
@@ -646,7 +646,7 @@ public class TaiyouSdk : MonoBehaviour
     {
         string lang = SDKData.UserSelectLanguage;
         Log("onResourceLanguageSuccess: SDKData.Language=" + SDKData.Language + ", UserSelectLanguage=" + lang);
-        var cmdRet = new CmdRet() { cmd = (int)SDK_OnMsgCmd.SwitchLanguage, code = 0, data = lang,intData =0 };
+        var cmdRet = new CmdRet() { cmd = (int)SDK_OnMsgCmd.SwitchLanguage, code = 0, data = lang,intData = (int)LanguageType.CN };
         // If the selected language is not in langArray, intData stays 0 (zh-CN).
         for (int i = 0; i < langArray.Length; i++)
         {

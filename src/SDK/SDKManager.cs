@@ -100,17 +100,17 @@ namespace SDK
         /// real time from the coroutine's start. The callback runs in both cases, so the token it
         /// reads may not be ready.
         /// </summary>
-        IEnumerator GetTpsStatus(Action callback)
+        IEnumerator WaitForTpsStatus(Action callback)
         {
             var status = 0;
-            var endTime = Time.realtimeSinceStartup;
+            var startTime = Time.realtimeSinceStartup;
             do
             {
                 yield return new WaitForSeconds(0.1f);
                 Debug.LogError("gettpsstatus");
                 status = SDKManager.Instance.GetTpsStatus();
                 Debug.LogError("gettpsstatus success: status=" + status);
-                if (Time.realtimeSinceStartup - endTime >= 10)
+                if (Time.realtimeSinceStartup - startTime >= 10)
                 {
                     Debug.LogError("gettpsstatus 强制跳出 break");
                     break;
@@ -135,7 +135,7 @@ namespace SDK
                 Debug.LogError("token---" + TpsGetToken());
                 TpsInit();
                 Debug.Log("tps init success");
-                StartCoroutine(this.GetTpsStatus(() =>
+                StartCoroutine(this.WaitForTpsStatus(() =>
                 {
                     Debug.LogError($"tsp token callback");
                     callback?.Invoke(TpsGetToken());
