@@ -124,9 +124,9 @@ public class AdmixManager : MonoBehaviour
     /// <summary>
     /// App_open 里存在 admix 时，则按 isNA  replace 对应 AdmixAssets
     /// </summary>
-    public static void AutoSettingAdmixApp(bool isNA, RuntimePlatform p = RuntimePlatform.Android)
+    public static void AutoSettingAdmixApp(bool isNA, RuntimePlatform platform = RuntimePlatform.Android)
     {
-        Debug.Log("开始自动切换Admix 的App:  isNA=" + isNA + ", platform=" + p);
+        Debug.Log("开始自动切换Admix 的App:  isNA=" + isNA + ", platform=" + platform);
 
         // Replace swaps every "Assets" in the path, so the project path must not contain that text
         // elsewhere. For example, /proj/Assets becomes /proj/SDKFile.
@@ -140,8 +140,8 @@ public class AdmixManager : MonoBehaviour
         {
             rootPath += "/tw/";
         }
-        // Running on iOS forces the iOS folder, so p only decides the folder on other platforms.
-        if (p == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.IPhonePlayer)
+        // Running on iOS forces the iOS folder, so platform decides the folder only elsewhere.
+        if (platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.IPhonePlayer)
         {
             rootPath += "Admix_ios";
         }

@@ -55,10 +55,10 @@ public class AppMain
             Debug.Log($"LoadDLLs >> 非 HybridCLR 模式，带程序集运行");
             // Without HybridCLR the entry is looked up by the assembly name "Scripts.Hotfix". If
             // no loaded assembly has that name, nothing is called.
-            Assembly[] ab = AppDomain.CurrentDomain.GetAssemblies();
-            for (int i = 0; i < ab.Length; i++)
+            Assembly[] assemblies = AppDomain.CurrentDomain.GetAssemblies();
+            for (int i = 0; i < assemblies.Length; i++)
             {
-                Assembly item = ab[i];
+                Assembly item = assemblies[i];
                 Debug.Log($"assembly:  {i}, name={item.GetName().Name}");
                 if (item.GetName().Name == "Scripts.Hotfix")
                 {

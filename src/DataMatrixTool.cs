@@ -113,20 +113,20 @@ public class DataMatrixTool : MonoBehaviour
     /// </summary>
     private static BitMatrix CutWhiteBorder(BitMatrix matrix)
     {
-        int[] enclosingPoints = matrix.getEnclosingRectangle();
+        int[] enclosingRect = matrix.getEnclosingRectangle();
         int borderWidth = 10;
-        int width = enclosingPoints[2] + borderWidth;
-        int height = enclosingPoints[3] + borderWidth;
+        int width = enclosingRect[2] + borderWidth;
+        int height = enclosingRect[3] + borderWidth;
         BitMatrix data = new BitMatrix(width + borderWidth, height + borderWidth);
         // Starts all white, so flip only ever turns the dark cells on.
         data.clear();
-        for (int j = 0; j < enclosingPoints[2]; j++)
+        for (int x = 0; x < enclosingRect[2]; x++)
         {
-            for (int y = 0; y < enclosingPoints[3]; y++)
+            for (int y = 0; y < enclosingRect[3]; y++)
             {
-                if (matrix[j + enclosingPoints[0], y + enclosingPoints[1]])
+                if (matrix[x + enclosingRect[0], y + enclosingRect[1]])
                 {
-                    data.flip(j + borderWidth, y + borderWidth);
+                    data.flip(x + borderWidth, y + borderWidth);
                 }
             }
         }

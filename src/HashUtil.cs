@@ -28,14 +28,14 @@ public class HashUtil
     /// <returns></returns>
     public static string GetHash(string path)
     {
-        string CRCName = string.Empty;
+        string hash = string.Empty;
         FileStream fileStream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read);
         {
-            CRCName = Get(fileStream);
+            hash = Get(fileStream);
         }
         fileStream.Close();
 
-        return CRCName;
+        return hash;
     }
 
     /// <summary>
@@ -45,18 +45,18 @@ public class HashUtil
     /// <returns></returns>
     public static string Get(Stream fs)
     {
-        byte[] sha256Bytes = System.Security.Cryptography.HashAlgorithm.Create().ComputeHash(fs);
+        byte[] hashBytes = System.Security.Cryptography.HashAlgorithm.Create().ComputeHash(fs);
         // The stream is closed here, so callers cannot use it after hashing.
         fs.Close();
-        return ToHexString(sha256Bytes);
+        return ToHexString(hashBytes);
     }
 
 
     public static string Get(byte[] data)
     {
-        byte[] sha256Bytes = System.Security.Cryptography.HashAlgorithm.Create().ComputeHash(data);
+        byte[] hashBytes = System.Security.Cryptography.HashAlgorithm.Create().ComputeHash(data);
 
-        return ToHexString(sha256Bytes);
+        return ToHexString(hashBytes);
     }
 
    
@@ -70,9 +70,9 @@ public class HashUtil
         if (bytes != null)
         {
             StringBuilder strB = new StringBuilder();
-            for (int iRoop = 0; iRoop < bytes.Length; iRoop++)
+            for (int i = 0; i < bytes.Length; i++)
             {
-                strB.Append(bytes[iRoop].ToString("X2"));
+                strB.Append(bytes[i].ToString("X2"));
             }
             hexString = strB.ToString().ToLower();
         }
@@ -90,12 +90,12 @@ public class HashUtil
         {
             return 0;
         }
-        var hco = fileName.GetHashCode();
-        var hnum = hco % 8192 + (hco % 999);
-        if (hnum < 0)
+        var hashCode = fileName.GetHashCode();
+        var offset = hashCode % 8192 + (hashCode % 999);
+        if (offset < 0)
         {
-            hnum = Mathf.Abs(hnum);
+            offset = Mathf.Abs(offset);
         }
-        return (ulong)hnum;
+        return (ulong)offset;
     }
 }

@@ -26,7 +26,7 @@ public class MethodComposer
     /// The first registration for a name wins. Later ones with the same name are ignored silently,
     /// so a handler cannot be replaced.
     /// </summary>
-    private void R(string methodName, object f, int paramsCount)
+    private void AddMethod(string methodName, object f, int paramsCount)
     {
         if (!methodMap.ContainsKey(methodName))
         {
@@ -46,52 +46,52 @@ public class MethodComposer
 
     public void RegisterMethod(string methodName, System.Action f)
     {
-        R(methodName, f, 0);
+        AddMethod(methodName, f, 0);
     }
 
     public void RegisterMethod<T>(string methodName, System.Action<T> f)
     {
-        R(methodName, f, 1);
+        AddMethod(methodName, f, 1);
     }
 
     public void RegisterMethod<T0, T1>(string methodName, System.Action<T0, T1> f)
     {
-        R(methodName, f, 2);
+        AddMethod(methodName, f, 2);
     }
 
     public void RegisterMethod<T0, T1, T2>(string methodName, System.Action<T0, T1, T2> f)
     {
-        R(methodName, f, 3);
+        AddMethod(methodName, f, 3);
     }
 
     public void RegisterMethod<T0, T1, T2, T3>(string methodName, System.Action<T0, T1, T2, T3> f)
     {
-        R(methodName, f, 4);
+        AddMethod(methodName, f, 4);
     }
 
     public void RegisterMethodR<TR>(string methodName, System.Func<TR> f)
     {
-        R(methodName, f, 0);
+        AddMethod(methodName, f, 0);
     }
 
     public void RegisterMethodR<T, TR>(string methodName, System.Func<T, TR> f)
     {
-        R(methodName, f, 1);
+        AddMethod(methodName, f, 1);
     }
 
     public void RegisterMethodR<T0, T1, TR>(string methodName, System.Func<T0, T1, TR> f)
     {
-        R(methodName, f, 2);
+        AddMethod(methodName, f, 2);
     }
 
     public void RegisterMethodR<T0, T1, T2, TR>(string methodName, System.Func<T0, T1, T2, TR> f)
     {
-        R(methodName, f, 3);
+        AddMethod(methodName, f, 3);
     }
 
     public void RegisterMethodR<T0, T1, T2, T3, TR>(string methodName, System.Func<T0, T1, T2, T3, TR> f)
     {
-        R(methodName, f, 4);
+        AddMethod(methodName, f, 4);
     }
 
     /// <summary>

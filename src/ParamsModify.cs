@@ -48,7 +48,7 @@ public class ParamsModify : MonoBehaviour
     private float ySpeed = 0.02f;
     private float rate = 0.1f;
     private float interval = 0.033f;
-    private float caclulat;
+    private float elapsed;
 
     private void Awake()
     {
@@ -57,12 +57,12 @@ public class ParamsModify : MonoBehaviour
 
     void LateUpdate()
     {
-        caclulat += Time.deltaTime;
+        elapsed += Time.deltaTime;
         // Works in fixed steps of interval seconds. Subtracting keeps the leftover time, but at
         // most one step runs per frame.
-        if (caclulat > interval)
+        if (elapsed > interval)
         {
-            caclulat -= interval;
+            elapsed -= interval;
 
             // Rotation about the device y axis drives rotX, and rotation about x drives rotY with
             // its sign reversed. Each is scaled by rate and kept within plus or minus pi.

@@ -67,7 +67,7 @@ public class RecordAudioListener : MonoBehaviour
             Int16 blockAlign = (Int16)(bitsPerSample * audioChannel / 8);
             // 音频数据传送速率 (采样频率*通道数*每次采样得到的样本数据位数/8)
             int byteRate = sampleRate * bitsPerSample * audioChannel / 8;
-            // 1.4 写入wav文件头
+            // 写入wav文件头
             mFileStream.Write(Encoding.Default.GetBytes("RIFF"), 0, 4);   // 资源交换文件
             // Placeholder size, filled in by stopRecordAudio at offset 4.
             mFileStream.Write(new byte[4], 0, 4);          // 包括本身在内地整个文件地大小
@@ -225,11 +225,11 @@ public class RecordAudioListener : MonoBehaviour
 
             if (mFileStream != null)
             {
-                long lenthlong = mFileStream.Length;
+                long fileLength = mFileStream.Length;
                 // The RIFF size counts everything after its own 8 bytes, and the data size
                 // everything after the 44-byte header.
-                int totalAudioLen = (int)lenthlong - 8;
-                int totalDataLen = (int)lenthlong - 44;
+                int totalAudioLen = (int)fileLength - 8;
+                int totalDataLen = (int)fileLength - 44;
 
                 mFileStream.Seek(4, SeekOrigin.Begin);
                 mFileStream.Write(BitConverter.GetBytes(totalAudioLen), 0, 4);

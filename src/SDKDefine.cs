@@ -110,7 +110,7 @@ public enum SDKDialogID
 /// </summary>
 public class NativeDialogParam
 {
-    public int dialogId = 1;
+    public int dialogId = (int)SDKDialogID.SDKInitNoticeTip;
     public bool showIcon = false;
     public string positiveBtn = "";
     public string negativeBtn = "";

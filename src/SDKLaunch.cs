@@ -63,8 +63,8 @@ public class SDKLaunch
                 // continue directly.
                 if (!SymbolDefines.Has("ChromeX86_ChromeX86_64"))
                 {
-                    // The permission flow now owns the callback, so return here to avoid invoking
-                    // it twice.
+                    // The permission flow owns the callback from here, so return without invoking
+                    // it.
                     TW_Request3Permission(callback);
                     return;
                 }
